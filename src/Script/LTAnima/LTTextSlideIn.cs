@@ -42,6 +42,8 @@ public class LTTextSlideIn : MonoBehaviour {
 	private float distance;
 	private UIWidget widget;
 	private float speed;
+	// set while startIntro/startOutro enable the component, so that OnEnable leaves them be
+	private bool starting;
 	//status
 	public STATUS mStatus = STATUS.Hide;
 	//slide mode
@@ -64,6 +66,8 @@ public class LTTextSlideIn : MonoBehaviour {
 	}
 	void OnEnable()
 	{
+		if(starting)
+			return;
 		if(resetOnEnable)
 		{
 			reset();
@@ -148,7 +152,9 @@ public class LTTextSlideIn : MonoBehaviour {
 	/// Starts effect with default properties
 	/// </summary>
 	public void startIntro(){
+		starting = true;
 		enabled = true;
+		starting = false;
 		mStatus = STATUS.Intro;
 		deltaTime = 0;
 		destPos = endPos;
@@ -162,14 +168,16 @@ public class LTTextSlideIn : MonoBehaviour {
 		widget.alpha = oriAlpha;
 	}
 	public void startOutro(){
+		starting = true;
 		enabled = true;
+		starting = false;
 		mStatus = STATUS.Outro;
 		deltaTime = 0;
 		destPos = startPos;
 		destAlpha = startAlpha;
 		oriPos = endPos;
 		oriAlpha = endAlpha;
-		speed = -maxSpeed;
+		speed = startSpeed;
 		different = destPos - oriPos;
 		transform.localPosition = oriPos;
 		if(widget!=null)

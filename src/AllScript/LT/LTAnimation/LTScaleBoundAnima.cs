@@ -128,8 +128,13 @@ public class LTScaleBoundAnima : LTAnimation
 			if (tempDis <= limit || (destScale - oriScale).sqrMagnitude <= (mCurScale - oriScale).sqrMagnitude) {
 				target.transform.localScale = destScale;
 				if (mStatus == AnimaStatus.INTRO) {
-					if (bounding && (destScale - endScale).sqrMagnitude <= limit2) {
+					if (bounding && destScale == endScale) {
 						stop();
+					}else if (bounding && (destScale - endScale).sqrMagnitude <= limit2) {
+						// the bounce is spent: back to endScale, then stop there
+						changeDest();
+						destScale = endScale;
+						direct = (destScale - oriScale).normalized;
 					}else{
 						bounding = true;
 						changeDest();

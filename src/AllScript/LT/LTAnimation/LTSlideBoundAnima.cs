@@ -82,6 +82,7 @@ public class LTSlideBoundAnima : LTAnimation
 
 	protected override void onAnimaStart()
 	{
+		base.onAnimaStart();
 		mDeltaTime = 0;
 		if( mStatus ==  AnimaStatus.INTRO){
 			oriPos = startPos;

@@ -33,7 +33,7 @@ public class CardAnima : LTAnimation {
 		mCurSpeed += accelerate * mDeltaTime;
 		mCurAngle += mCurSpeed * mDeltaTime;
 		tempAngle = Mathf.Abs(mCurAngle);
-		if (tempAngle > rotateAngle)
+		if (tempAngle >= rotateAngle)
 		{
 			mCurAngle = rotateAngle;
 			if (mHalfEvent != null)

@@ -70,6 +70,7 @@ public class LTPbBarSprite : MonoBehaviour {
 		this.fromAmount = fromAmount;
 		if (this.fromAmount < 0) {
 			this.fromAmount = progress.fillAmount;
+			curAmount = progress.fillAmount;
 		}
 
 		this.targetAmount = targetAmount;
@@ -98,6 +99,7 @@ public class LTPbBarSprite : MonoBehaviour {
 		this.fromAmount = fromAmount;
 		if (this.fromAmount < 0) {
 			this.fromAmount = progress.fillAmount;
+			curAmount = progress.fillAmount;
 		}
 		this.targetAmount = targetAmount;
 	}
@@ -115,6 +117,7 @@ public class LTPbBarSprite : MonoBehaviour {
 		this.fromAmount = fromAmount;
 		if (this.fromAmount < 0) {
 			this.fromAmount = progress.fillAmount;
+			curAmount = progress.fillAmount;
 		}
 
 		this.targetAmount = targetAmount;
@@ -143,6 +146,7 @@ public class LTPbBarSprite : MonoBehaviour {
 		this.fromAmount = fromAmount;
 		if (this.fromAmount < 0) {
 			this.fromAmount = progress.fillAmount;
+			curAmount = progress.fillAmount;
 		}
 
 		this.targetAmount = targetAmount;
@@ -173,7 +177,7 @@ public class LTPbBarSprite : MonoBehaviour {
 					break;
 				}
 			} else {
-				progress.fillAmount = targetAmount;
+				curAmount = targetAmount;
 				if (onEndEvent != null) {
 					onEndEvent(true);
 				}
@@ -191,7 +195,7 @@ public class LTPbBarSprite : MonoBehaviour {
 					break;
 				}
 			} else {
-				progress.fillAmount = targetAmount;
+				curAmount = targetAmount;
 				if (onEndEvent != null) {
 					onEndEvent(false);
 				}
