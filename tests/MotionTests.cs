@@ -18,30 +18,21 @@ public class MotionTests {
 		return Scene.until(() => a.mStatus == HIDE, a);
 	}
 
-	[Fact]
-	public void cardFlipsAcceleratingWithHalfAndEndEvents() {
+	// issue 5: at a constant speed the angle lands on rotateAngle exactly, and the end event was lost
+	[Theory]
+	[InlineData(0, 1000)]
+	[InlineData(100, 0)]
+	public void cardFlipsWithHalfAndEndEvents(float startSpeed, float accelerate) {
 		CardAnima a = Scene.make<CardAnima>(c => {
 			c.rotateAngle = 180;
-			c.accelerate = 1000;
+			c.startSpeed = startSpeed;
+			c.accelerate = accelerate;
 		});
 		List<int> halves = new List<int>();
 		a.SetHalfEvent(halves.Add);
 		intro(a);
 		Assert.Equal(new[] { 1, 2 }, halves);
 		Scene.near(180, a.transform.localEulerAngles.z);
-	}
-
-	// issue 5: at a constant speed the angle lands on rotateAngle exactly
-	[Fact]
-	public void cardEndEventFiresWhenTheFlipLandsOnTheAngle() {
-		CardAnima a = Scene.make<CardAnima>(c => {
-			c.rotateAngle = 180;
-			c.startSpeed = 100;
-		});
-		List<int> halves = new List<int>();
-		a.SetHalfEvent(halves.Add);
-		intro(a);
-		Assert.Equal(new[] { 1, 2 }, halves);
 	}
 
 	[Fact]
