@@ -28,7 +28,7 @@ namespace UnityEngine {
 
 	public class Behaviour : Component {
 		private bool mEnabled = true;
-		internal bool awoken;
+		private bool awoken;
 
 		public bool enabled {
 			get { return mEnabled; }
@@ -40,6 +40,13 @@ namespace UnityEngine {
 				if (gameObject.activeSelf) {
 					message (value ? "OnEnable" : "OnDisable");
 				}
+			}
+		}
+
+		internal void awake () {
+			if (!awoken) {
+				awoken = true;
+				message ("Awake");
 			}
 		}
 
@@ -82,9 +89,8 @@ namespace UnityEngine {
 			activeSelf = value;
 			Behaviour[] behaviours = components.OfType<Behaviour> ().ToArray ();
 			foreach (Behaviour behaviour in behaviours) {
-				if (value && !behaviour.awoken) {
-					behaviour.awoken = true;
-					behaviour.message ("Awake");
+				if (value) {
+					behaviour.awake ();
 				}
 			}
 			foreach (Behaviour behaviour in behaviours) {
@@ -100,8 +106,7 @@ namespace UnityEngine {
 			components.Add (component);
 			Behaviour behaviour = component as Behaviour;
 			if (behaviour != null && activeSelf) {
-				behaviour.awoken = true;
-				behaviour.message ("Awake");
+				behaviour.awake ();
 				if (behaviour.enabled) {
 					behaviour.message ("OnEnable");
 				}
