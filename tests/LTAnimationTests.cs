@@ -64,8 +64,7 @@ public class LTAnimationTests {
 	public void timerToEndHoldsShowThenStartsTheOutro() {
 		LTSlideAnima a = slide(s => s.timerToEnd = 0.2f);
 		List<string> events = log(a);
-		a.startIntro();
-		Scene.until(() => a.mStatus == SHOW, a);
+		Scene.intro(a);
 		Assert.InRange(Scene.until(() => a.mStatus == OUTRO, a), 11, 12);
 		Scene.until(() => a.mStatus == HIDE, a);
 		Scene.frames(1, a);
@@ -92,12 +91,10 @@ public class LTAnimationTests {
 
 	static LTSlideAnima finish(Action<LTSlideAnima> fields, bool outro) {
 		LTSlideAnima a = slide(fields);
-		a.startIntro();
-		Scene.until(() => a.mStatus == SHOW, a);
+		Scene.intro(a);
 		Scene.frames(1, a);
 		if (outro) {
-			a.startOutro();
-			Scene.until(() => a.mStatus == HIDE, a);
+			Scene.outro(a);
 			Scene.frames(1, a);
 		}
 		return a;
@@ -122,8 +119,7 @@ public class LTAnimationTests {
 	public void removeAnimaAfterFinishedTakesTheComponentOff() {
 		LTSlideAnima a = slide(s => s.removeAnimaAfterFinished = true);
 		List<string> events = log(a);
-		a.startIntro();
-		Scene.until(() => a.mStatus == SHOW, a);
+		Scene.intro(a);
 		Assert.Null(a.gameObject.GetComponent<LTSlideAnima>());
 		Scene.frames(3, a);
 		Assert.Equal(new[] { "intro start" }, events);

@@ -8,16 +8,6 @@ using static LTAnimation.AnimaStatus;
 public class MotionTests {
 	static readonly Vector3 right100 = new Vector3(100, 0, 0);
 
-	static int intro(LTAnimation a) {
-		a.startIntro();
-		return Scene.until(() => a.mStatus == SHOW, a);
-	}
-
-	static int outro(LTAnimation a) {
-		a.startOutro();
-		return Scene.until(() => a.mStatus == HIDE, a);
-	}
-
 	// issue 5: at a constant speed the angle lands on rotateAngle exactly, and the end event was lost
 	[Theory]
 	[InlineData(0, 1000)]
@@ -30,7 +20,7 @@ public class MotionTests {
 		});
 		List<int> halves = new List<int>();
 		a.SetHalfEvent(halves.Add);
-		intro(a);
+		Scene.intro(a);
 		Assert.Equal(new[] { 1, 2 }, halves);
 		Scene.near(180, a.transform.localEulerAngles.z);
 	}
@@ -46,7 +36,7 @@ public class MotionTests {
 		int introFrames = 5 + Scene.until(() => a.mStatus == SHOW, a);
 		Scene.near(Vector3.one, a.transform.localScale);
 		Scene.near(Vector3.zero, a.transform.localPosition);
-		Assert.True(outro(a) < introFrames);
+		Assert.True(Scene.outro(a) < introFrames);
 		Scene.near(Vector3.zero, a.transform.localScale);
 		Scene.near(new Vector3(0, -350, 0), a.transform.localPosition);
 	}
@@ -63,7 +53,7 @@ public class MotionTests {
 		a.startIntro();
 		Scene.near(mark.transform.localPosition, a.transform.localPosition);
 		int introFrames = Scene.until(() => a.mStatus == SHOW, a);
-		Assert.Equal(introFrames, outro(a));
+		Assert.Equal(introFrames, Scene.outro(a));
 		Scene.near(mark.transform.localPosition, a.transform.localPosition);
 	}
 
@@ -141,7 +131,7 @@ public class MotionTests {
 		Scene.until(() => a.mStatus == SHOW, a);
 		Scene.near(10, a.transform.localPosition.x, 0.01f);
 		Assert.InRange(20 - a.transform.localPosition.y, 199.9f, 202.1f);
-		outro(a);
+		Scene.outro(a);
 		Scene.near(new Vector3(60, 20, 0), a.transform.localPosition);
 	}
 
@@ -176,7 +166,7 @@ public class MotionTests {
 		Scene.near(0.15f / MathF.Sqrt(3), a.transform.localScale.x);
 		Scene.until(() => a.mStatus == SHOW, a);
 		Scene.near(new Vector3(2, 2, 2), a.transform.localScale);
-		outro(a);
+		Scene.outro(a);
 		Scene.near(Vector3.zero, a.transform.localScale);
 	}
 
@@ -192,7 +182,7 @@ public class MotionTests {
 	[Fact]
 	public void scaleBoundOutroBouncesThenShrinks() {
 		LTScaleBoundAnima a = Scene.make<LTScaleBoundAnima>(s => s.endScale = Vector3.one);
-		intro(a);
+		Scene.intro(a);
 		a.startOutro();
 		Scene.near(1.2f, peak(a, HIDE));
 		Scene.near(Vector3.zero, a.transform.localScale);
@@ -240,7 +230,7 @@ public class MotionTests {
 		Scene.near(5.5f, a.transform.localPosition.y);
 		Scene.until(() => a.mStatus == SHOW, a);
 		Scene.near(new Vector3(0, 100, 0), a.transform.localPosition);
-		outro(a);
+		Scene.outro(a);
 		Scene.near(Vector3.zero, a.transform.localPosition);
 	}
 
@@ -288,7 +278,7 @@ public class MotionTests {
 		});
 		Scene.until(() => a.mStatus == SHOW, a);
 		Scene.frames(1, a);
-		outro(a);
+		Scene.outro(a);
 		Scene.near(Vector3.zero, a.transform.localPosition);
 	}
 

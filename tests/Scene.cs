@@ -38,6 +38,16 @@ static class Scene {
 		return count;
 	}
 
+	public static int intro(LTAnimation a) {
+		a.startIntro();
+		return until(() => a.mStatus == LTAnimation.AnimaStatus.SHOW, a);
+	}
+
+	public static int outro(LTAnimation a) {
+		a.startOutro();
+		return until(() => a.mStatus == LTAnimation.AnimaStatus.HIDE, a);
+	}
+
 	public static void near(float expected, float actual, float tolerance = 1e-3f) {
 		Assert.InRange(actual, expected - tolerance, expected + tolerance);
 	}
