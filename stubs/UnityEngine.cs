@@ -156,6 +156,7 @@ namespace UnityEngine {
 		// No parents here, so world space is local space.
 		public Vector3 position {
 			get { return localPosition; }
+			set { localPosition = value; }
 		}
 
 		public Matrix4x4 worldToLocalMatrix {
@@ -280,6 +281,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = MathF.PI;
 		public static float Abs (float f) { return Math.Abs (f); }
+		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static float Min (float a, float b) { return Math.Min (a, b); }
 		public static float Sqrt (float f) { return MathF.Sqrt (f); }

@@ -151,11 +151,14 @@ public class LTAnimationTests {
 	[InlineData(true, HIDE)]
 	public void startBaseOnGroupTakesStartOnEnableFromItsAnimations(bool baseOnGroup, LTAnimation.AnimaStatus status) {
 		LTSlideAnima child = slide(s => s.startOnEnable = true, false);
-		Scene.make<LTAnimaGroup>(g => {
+		LTAnimaGroup group = Scene.make<LTAnimaGroup>(g => {
 			g.animations.Add(child);
 			g.startBaseOnGroup = baseOnGroup;
 		});
 		child.gameObject.SetActive(true);
 		Assert.Equal(status, child.mStatus);
+		// issue 7: with no onGroupEvent handler the group's status stayed HIDE when its animation had finished
+		Scene.frames(12, child);
+		Assert.Equal(child.mStatus, group.mStatus);
 	}
 }

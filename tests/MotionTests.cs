@@ -8,10 +8,12 @@ using static LTAnimation.AnimaStatus;
 public class MotionTests {
 	static readonly Vector3 right100 = new Vector3(100, 0, 0);
 
-	// issue 5: at a constant speed the angle lands on rotateAngle exactly, and the end event was lost
+	// issue 5: at a constant speed the angle lands on rotateAngle exactly, and the end event was lost;
+	// issue 7: a frame past both angles gave 2, then 1 with the card back at half, then 2 again
 	[Theory]
 	[InlineData(0, 1000)]
 	[InlineData(100, 0)]
+	[InlineData(10000, 0)]
 	public void cardFlipsWithHalfAndEndEvents(float startSpeed, float accelerate) {
 		CardAnima a = Scene.make<CardAnima>(c => {
 			c.rotateAngle = 180;
@@ -23,6 +25,28 @@ public class MotionTests {
 		Scene.intro(a);
 		Assert.Equal(new[] { 1, 2 }, halves);
 		Scene.near(180, a.transform.localEulerAngles.z);
+	}
+
+	// issue 7: an outro after the intro turns from 0 the other way, at the speed the intro ended with;
+	// it ended on +rotateAngle, and the card flipped to +half on the way
+	[Fact]
+	public void cardAndRotateOutrosEndOnTheNegativeAngle() {
+		CardAnima card = Scene.make<CardAnima>(c => {
+			c.rotateAngle = 90;
+			c.startSpeed = 100;
+		});
+		LTRotateAnima rotate = Scene.make<LTRotateAnima>(r => {
+			r.rotateAngle = 90;
+			r.startSpeed = 100;
+		});
+		List<int> halves = new List<int>();
+		card.SetHalfEvent(halves.Add);
+		foreach (LTAnimation a in new LTAnimation[] { card, rotate }) {
+			Scene.intro(a);
+			Scene.outro(a);
+			Scene.near(-90, Scene.angle(a.transform.localEulerAngles.z));
+		}
+		Assert.Equal(new[] { 1, 2, 1, 2 }, halves);
 	}
 
 	[Fact]
@@ -45,6 +69,8 @@ public class MotionTests {
 	public void popUpUseTargetStartsAtTheTarget() {
 		GameObject mark = new GameObject("mark");
 		mark.transform.localPosition = new Vector3(100, 50, 0);
+		// issue 7: the target's scale took its position to (50, 25, 0)
+		mark.transform.localScale = new Vector3(2, 2, 1);
 		LTPopUpAnimation a = Scene.make<LTPopUpAnimation>(p => {
 			p.useTarget = true;
 			p.mTarget = mark.transform;

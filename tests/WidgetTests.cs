@@ -115,12 +115,12 @@ public class WidgetTests {
 		Assert.Equal(0, other.fillAmount);
 	}
 
-	static LTTextSlideIn text(LTTextSlideIn.SLIDEMODE mode, float timeToStart = 0, bool startOnEnable = false) {
+	static LTTextSlideIn text(LTTextSlideIn.SLIDEMODE mode, float timeToStart = 0, bool startOnEnable = false, float startSpeed = 1) {
 		return Scene.make<LTTextSlideIn>(t => {
 			t.startPos = new Vector3(0, -100, 0);
 			t.mSlideMode = mode;
 			t.timeCount = 0.5f;
-			t.startSpeed = 1;
+			t.startSpeed = startSpeed;
 			t.maxSpeed = 1;
 			t.timeToStart = timeToStart;
 			t.startOnEnable = startOnEnable;
@@ -154,16 +154,20 @@ public class WidgetTests {
 		Assert.Equal(0, widget.alpha);
 	}
 
-	// issue 5: in TIME mode the outro held at endPos, then jumped
+	// issue 5: in TIME mode the outro held at endPos, then jumped;
+	// issue 7: the speed was multiplied each frame, so from startSpeed 0 the title never moved
 	[Fact]
-	public void textSlidesOutByTime() {
-		LTTextSlideIn t = text(LTTextSlideIn.SLIDEMODE.TIME);
+	public void textSlidesInAndOutByTime() {
+		LTTextSlideIn t = text(LTTextSlideIn.SLIDEMODE.TIME, startSpeed: 0);
 		t.startIntro();
-		slide(t, LTTextSlideIn.STATUS.Show);
+		Scene.frames(10, t);
+		// speed 0 -> maxSpeed 1 in timeCount 0.5 s: 2 t, so the slide is at speed t / timeCount = 4 t^2
+		Scene.near(new Vector3(0, -100 + 16, 0), t.transform.localPosition);
+		Assert.Equal(15, Scene.until(() => t.mStatus == LTTextSlideIn.STATUS.Show, t));
 		t.startOutro();
 		Scene.frames(10, t);
-		Scene.near(new Vector3(0, -40, 0), t.transform.localPosition);
-		Scene.near(0.6f, t.GetComponent<UIWidget>().alpha);
+		Scene.near(new Vector3(0, -16, 0), t.transform.localPosition);
+		Scene.near(0.84f, t.GetComponent<UIWidget>().alpha);
 		slide(t, LTTextSlideIn.STATUS.Hide);
 		Assert.Equal(new Vector3(0, -100, 0), t.transform.localPosition);
 	}

@@ -117,7 +117,7 @@ public class LTTextSlideIn : MonoBehaviour {
 			deltaTime += deltaT;
 			if(mSlideMode == SLIDEMODE.TIME)
 			{
-				speed*=(1+slideAcceleration);
+				speed+=slideAcceleration*deltaT;
 				timePercentage =speed*deltaTime/timeCount;
 			}
 			else{

@@ -33,19 +33,11 @@ public class CardAnima : LTAnimation {
 		mCurSpeed += accelerate * mDeltaTime;
 		mCurAngle += mCurSpeed * mDeltaTime;
 		tempAngle = Mathf.Abs(mCurAngle);
-		if (tempAngle >= rotateAngle)
-		{
-			mCurAngle = rotateAngle;
-			if (mHalfEvent != null)
-			{
-				mHalfEvent(2);
-			}
-		}
 		if (!temp)
 		{
 			if (tempAngle >= rotateAngle / 2)
 			{
-				mCurAngle = rotateAngle / 2;
+				mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle / 2;
 				if (mHalfEvent != null)
 				{
 					mHalfEvent(1);
@@ -53,10 +45,18 @@ public class CardAnima : LTAnimation {
 				temp = true;
 			}
 		}
+		if (tempAngle >= rotateAngle)
+		{
+			mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle;
+			if (mHalfEvent != null)
+			{
+				mHalfEvent(2);
+			}
+		}
 
 
 		target.transform.localEulerAngles = mCurAngle * direct;
-		if (mCurAngle >= rotateAngle)
+		if (Mathf.Abs(mCurAngle) >= rotateAngle)
 		{
 			this.stop();
 		}

@@ -106,37 +106,37 @@ public class LTAnimaGroup : LTAnimation {
 
 	public void onAnima(LTAnimation target, bool intro, bool finish) {
 		int count = animations.Count;
+		int introCount = 0;
+		int outroCount = 0;
+		int showCount = 0;
+		int hideCount = 0;
+		for (int i = 0; i < count; ++ i) {
+			item = animations [i];
+			switch (item.mStatus) {
+			case LTAnimation.AnimaStatus.HIDE:
+				++ hideCount;
+				break;
+			case LTAnimation.AnimaStatus.INTRO:
+				++ introCount;
+				break;
+			case LTAnimation.AnimaStatus.OUTRO:
+				++ outroCount;
+				break;
+			case LTAnimation.AnimaStatus.SHOW:
+				++ showCount;
+				break;
+			}
+		}
+		if (introCount > 0) {
+			mStatus = LTAnimation.AnimaStatus.INTRO;
+		} else if (outroCount > 0) {
+			mStatus = LTAnimation.AnimaStatus.OUTRO;
+		} else if (showCount > 0) {
+			mStatus = LTAnimation.AnimaStatus.SHOW;
+		} else {
+			mStatus = LTAnimation.AnimaStatus.HIDE;
+		}
 		if (groupEventCallback != null) {
-			int introCount = 0;
-			int outroCount = 0;
-			int showCount = 0;
-			int hideCount = 0;
-			for (int i = 0; i < count; ++ i) {
-				item = animations [i];
-				switch (item.mStatus) {
-				case LTAnimation.AnimaStatus.HIDE:
-					++ hideCount;
-					break;
-				case LTAnimation.AnimaStatus.INTRO:
-					++ introCount;
-					break;
-				case LTAnimation.AnimaStatus.OUTRO:
-					++ outroCount;
-					break;
-				case LTAnimation.AnimaStatus.SHOW:
-					++ showCount;
-					break;
-				}
-			}
-			if (introCount > 0) {
-				mStatus = LTAnimation.AnimaStatus.INTRO;
-			} else if (outroCount > 0) {
-				mStatus = LTAnimation.AnimaStatus.OUTRO;
-			} else if (showCount > 0) {
-				mStatus = LTAnimation.AnimaStatus.SHOW;
-			} else {
-				mStatus = LTAnimation.AnimaStatus.HIDE;
-			}
 			groupEventCallback (this, intentToShow, introCount, outroCount, showCount, hideCount);
 		}
 	}

@@ -32,7 +32,8 @@ public class LTPopUpAnimation : LTAnimation {
 			oriScale = startScale;
 			destScale = endScale;
 			if (this.useTarget && mTarget != null) {
-				oriPos = mTarget.worldToLocalMatrix * mTarget.position;
+				mTrans.position = mTarget.position;
+				oriPos = mTrans.localPosition;
 			} else {
 				oriPos = startPos;
 			}
@@ -45,7 +46,8 @@ public class LTPopUpAnimation : LTAnimation {
 			destScale = startScale;
 			oriPos = endPos;
 			if (this.useTarget && mTarget != null) {
-				destPos = mTarget.worldToLocalMatrix * mTarget.position;
+				mTrans.position = mTarget.position;
+				destPos = mTrans.localPosition;
 			} else {
 				destPos = startPos;
 			}

@@ -23,12 +23,12 @@ public class LTRotateAnima : LTAnimation {
 		mCurSpeed += accelerate * mDeltaTime;
 		mCurAngle += mCurSpeed * mDeltaTime;
 		if (Mathf.Abs(mCurAngle) > rotateAngle) {
-			mCurAngle = rotateAngle;
+			mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle;
 		}
 
 
 		target.transform.localEulerAngles = mCurAngle * direct;
-		if (mCurAngle >= rotateAngle)
+		if (Mathf.Abs(mCurAngle) >= rotateAngle)
 		{
 			this.stop();
 		}
