@@ -158,14 +158,6 @@ namespace UnityEngine {
 			get { return localPosition; }
 			set { localPosition = value; }
 		}
-
-		public Matrix4x4 worldToLocalMatrix {
-			get {
-				N.Matrix4x4 inverse;
-				N.Matrix4x4.Invert (N.Matrix4x4.CreateScale (localScale.numerics) * N.Matrix4x4.CreateFromQuaternion (localRotation.numerics) * N.Matrix4x4.CreateTranslation (localPosition.numerics), out inverse);
-				return new Matrix4x4 { numerics = inverse };
-			}
-		}
 	}
 
 	public struct Vector2 {
@@ -226,21 +218,6 @@ namespace UnityEngine {
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public static implicit operator Vector4 (Vector3 v) { return new Vector4 { x = v.x, y = v.y, z = v.z }; }
-		public static implicit operator Vector3 (Vector4 v) { return new Vector3 (v.x, v.y, v.z); }
-	}
-
-	public struct Vector4 {
-		public float x, y, z, w;
-	}
-
-	public struct Matrix4x4 {
-		internal N.Matrix4x4 numerics;
-
-		public static Vector4 operator * (Matrix4x4 m, Vector4 v) {
-			N.Vector4 r = N.Vector4.Transform (new N.Vector4 (v.x, v.y, v.z, v.w), m.numerics);
-			return new Vector4 { x = r.X, y = r.Y, z = r.Z, w = r.W };
-		}
 	}
 
 	public struct Quaternion {
