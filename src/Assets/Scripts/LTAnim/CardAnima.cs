@@ -16,8 +16,8 @@ public class CardAnima : LTAnimation {
 	/// </summary>
 	private float mCurSpeed;
 	private float mCurAngle;
-	private bool temp = false;
-	private float tempAngle = 0;
+	private bool halfPassed = false;
+	private float absAngle = 0;
 
 	public delegate void OnHalfEvent(int times);
 	private OnHalfEvent mHalfEvent;
@@ -32,20 +32,20 @@ public class CardAnima : LTAnimation {
 		mDeltaTime = Time.deltaTime;
 		mCurSpeed += accelerate * mDeltaTime;
 		mCurAngle += mCurSpeed * mDeltaTime;
-		tempAngle = Mathf.Abs(mCurAngle);
-		if (!temp)
+		absAngle = Mathf.Abs(mCurAngle);
+		if (!halfPassed)
 		{
-			if (tempAngle >= rotateAngle / 2)
+			if (absAngle >= rotateAngle / 2)
 			{
 				mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle / 2;
 				if (mHalfEvent != null)
 				{
 					mHalfEvent(1);
 				}
-				temp = true;
+				halfPassed = true;
 			}
 		}
-		if (tempAngle >= rotateAngle)
+		if (absAngle >= rotateAngle)
 		{
 			mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle;
 			if (mHalfEvent != null)
@@ -74,7 +74,7 @@ public class CardAnima : LTAnimation {
 		{
 			mCurSpeed *= -1;
 		}
-		temp = false;
+		halfPassed = false;
 		mCurAngle = 0;
 	}
 
