@@ -226,12 +226,12 @@ namespace UnityEngine {
 		public static Quaternion identity { get { return new Quaternion { numerics = N.Quaternion.Identity }; } }
 
 		public static Quaternion AngleAxis (float angle, Vector3 axis) {
-			return new Quaternion { numerics = N.Quaternion.CreateFromAxisAngle (axis.normalized.numerics, angle * Mathf.PI / 180) };
+			return new Quaternion { numerics = N.Quaternion.CreateFromAxisAngle (axis.normalized.numerics, angle * Mathf.Deg2Rad) };
 		}
 
 		// Unity's order: z, then x, then y.
 		internal static Quaternion Euler (Vector3 e) {
-			return new Quaternion { numerics = N.Quaternion.CreateFromYawPitchRoll (e.y * Mathf.PI / 180, e.x * Mathf.PI / 180, e.z * Mathf.PI / 180) };
+			return new Quaternion { numerics = N.Quaternion.CreateFromYawPitchRoll (e.y * Mathf.Deg2Rad, e.x * Mathf.Deg2Rad, e.z * Mathf.Deg2Rad) };
 		}
 
 		public Vector3 eulerAngles {
@@ -257,6 +257,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = MathF.PI;
+		public const float Deg2Rad = PI / 180;
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Max (float a, float b) { return Math.Max (a, b); }

@@ -66,7 +66,6 @@ public class LTRoundAnima : LTAnimation
 	/// </summary>
 	private Vector3 mCurPos;
 
-	float AngleToRadio = Mathf.PI / (180);//角度转弧度
 	float mDeltaTime;
 	/// <summary>
 	/// The m current radio.
@@ -74,7 +73,7 @@ public class LTRoundAnima : LTAnimation
 	private float mCurRadio;
 	private float tempX;
 	private float tempY;
-	private float temp;
+	private float angleStep;
 
     public override void onAwake()
     {
@@ -168,18 +167,18 @@ public class LTRoundAnima : LTAnimation
 				stop();
 			}
 		}
-		temp = mDeltaTime*mCurSpeed;
-		rotatedAngle += temp;
+		angleStep = mDeltaTime*mCurSpeed;
+		rotatedAngle += angleStep;
 		if (mStatus == AnimaStatus.INTRO) {
 			if (isClockwise) {
 				//角度顺时针后退
-				mCurAngle -= temp;
+				mCurAngle -= angleStep;
 				if (rotatedAngle > angleCount) {
 					mCurAngle = startAngle - angleCount;
 				}
 			} else {
 				//角度逆时针后退
-				mCurAngle += temp;
+				mCurAngle += angleStep;
 				if (rotatedAngle > angleCount) {
 					mCurAngle = angleCount + startAngle;
 				}
@@ -187,17 +186,17 @@ public class LTRoundAnima : LTAnimation
 		} else {
 			if (isClockwise) {
 				//顺时针旋转
-				mCurAngle += temp;
+				mCurAngle += angleStep;
 			} else {
 				//逆时针旋转
-				mCurAngle -= temp;
+				mCurAngle -= angleStep;
 			}
 			if (rotatedAngle > angleCount) {
 				mCurAngle = startAngle;
 			}
 		}
-		tempX = mCurRadio * Mathf.Cos (mCurAngle * AngleToRadio)* xRate;
-		tempY = mCurRadio * Mathf.Sin (mCurAngle * AngleToRadio) * yRate;
+		tempX = mCurRadio * Mathf.Cos (mCurAngle * Mathf.Deg2Rad)* xRate;
+		tempY = mCurRadio * Mathf.Sin (mCurAngle * Mathf.Deg2Rad) * yRate;
 		
 		tempX += origon.x;
 		tempY += origon.y;
