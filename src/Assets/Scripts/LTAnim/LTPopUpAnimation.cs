@@ -66,8 +66,8 @@ public class LTPopUpAnimation : LTAnimation {
 		mCurScale = mTrans.localScale;
 
 		tmpScale = mCurScale + scaleDirect * mCurSpeed * deltaTime;
-		temp1 = Vector3.Distance (tmpScale, oriScale);
-		if (temp1 >= distance) {
+		scaleMoved = Vector3.Distance (tmpScale, oriScale);
+		if (scaleMoved >= distance) {
 			mCurScale = destScale;
 			mCurPos = destPos;
 			mTrans.localScale = destScale;
@@ -75,7 +75,7 @@ public class LTPopUpAnimation : LTAnimation {
 			this.stop ();
 		} else {
 			mCurScale = tmpScale;
-			mCurPos = oriPos + posDirect * (temp1 / distance) * posDistance;
+			mCurPos = oriPos + posDirect * (scaleMoved / distance) * posDistance;
 			mTrans.localScale = mCurScale;
 			mTrans.localPosition = mCurPos;
 		}
@@ -85,5 +85,5 @@ public class LTPopUpAnimation : LTAnimation {
 	{
 		return AnimaType.SCALE;
 	}
-	float temp1, temp2;
+	float scaleMoved;
 }
