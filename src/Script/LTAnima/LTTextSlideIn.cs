@@ -30,8 +30,7 @@ public class LTTextSlideIn : MonoBehaviour {
 	//the speed at the begining
 	public float startSpeed;
 	public float maxSpeed;
-	// offset
-	private Vector3 different;
+	private Vector3 offset;
 	private float startTime;
 	private float deltaTime;
 	private float slideAcceleration;
@@ -162,7 +161,7 @@ public class LTTextSlideIn : MonoBehaviour {
 		oriPos = startPos;
 		oriAlpha = startAlpha;
 		speed = startSpeed;
-		different = destPos - oriPos;
+		offset = destPos - oriPos;
 		transform.localPosition = oriPos;
 		if(widget!=null)
 		widget.alpha = oriAlpha;
@@ -178,7 +177,7 @@ public class LTTextSlideIn : MonoBehaviour {
 		oriPos = endPos;
 		oriAlpha = endAlpha;
 		speed = startSpeed;
-		different = destPos - oriPos;
+		offset = destPos - oriPos;
 		transform.localPosition = oriPos;
 		if(widget!=null)
 		widget.alpha = oriAlpha;
