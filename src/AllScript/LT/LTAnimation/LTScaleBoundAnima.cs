@@ -109,9 +109,9 @@ public class LTScaleBoundAnima : LTAnimation
 			power++;
 		}
 		if (upper == true) {
-			destScale = endScale * (1 + BounceFactor * (1f/((power)*changeRate)));
+			destScale = endScale * (1 + BounceFactor * (1f/(power*changeRate)));
 		} else {
-			destScale = endScale * (1 - BounceFactor * (1f/((power)*changeRate)));
+			destScale = endScale * (1 - BounceFactor * (1f/(power*changeRate)));
 		}
 		direct = (destScale - oriScale).normalized;
 		limit = (destScale - oriScale).sqrMagnitude/limitRate;

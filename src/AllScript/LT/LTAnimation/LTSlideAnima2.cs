@@ -73,12 +73,12 @@ public class LTSlideAnima2 : LTAnimation
             speed += accelerate*mDeltaTime*direct;
             switch (mCurve)
             {
-                case (CURVE.LINE):
+                case CURVE.LINE:
                     {
                         mCurPos += mDeltaTime * speed;
                         break;
                     }
-                case (CURVE.COS):
+                case CURVE.COS:
                     {
                         break;
                     }

@@ -39,7 +39,7 @@ public class LTAnimaGroup : LTAnimation {
 				item.startOnDisable = false;
 				item.disableAfterOutro = true;
 
-			};
+			}
 		}
 	}
 
