@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static LTAnimation.AnimaStatus;
 
-// Job 1 (the base rules, through LTSlideAnima) and job 2 (LTAnimaGroup).
+// The base rules of LTAnimation (through LTSlideAnima), and LTAnimaGroup.
 public class LTAnimationTests {
 	// slides (0,0,0) -> (100,0,0), 10 a frame: 10 frames
 	static LTSlideAnima slide(Action<LTSlideAnima> fields = null, bool activate = true) {
@@ -157,7 +157,7 @@ public class LTAnimationTests {
 		});
 		child.gameObject.SetActive(true);
 		Assert.Equal(status, child.mStatus);
-		// issue 7: with no onGroupEvent handler the group's status stayed HIDE when its animation had finished
+		// with no onGroupEvent handler the group's status still follows its finished animation
 		Scene.frames(12, child);
 		Assert.Equal(child.mStatus, group.mStatus);
 	}

@@ -4,12 +4,12 @@ using UnityEngine;
 using Xunit;
 using static LTAnimation.AnimaStatus;
 
-// Jobs 5-19: the animations that move, turn and scale the transform.
+// The animations that move, turn and scale the transform.
 public class MotionTests {
 	static readonly Vector3 right100 = new Vector3(100, 0, 0);
 
-	// issue 5: at a constant speed the angle lands on rotateAngle exactly, and the end event was lost;
-	// issue 7: a frame past both angles gave 2, then 1 with the card back at half, then 2 again
+	// at a constant speed the angle lands on rotateAngle exactly and still gives the end event;
+	// a frame past both angles gives 1, then 2, and ends on the end angle
 	[Theory]
 	[InlineData(0, 1000)]
 	[InlineData(100, 0)]
@@ -27,8 +27,8 @@ public class MotionTests {
 		Scene.near(180, a.transform.localEulerAngles.z);
 	}
 
-	// issue 7: an outro after the intro turns from 0 the other way, at the speed the intro ended with;
-	// it ended on +rotateAngle, and the card flipped to +half on the way
+	// an outro after the intro turns from 0 the other way, at the speed the intro ended with,
+	// and ends on -rotateAngle; the card passes -half on the way
 	[Fact]
 	public void cardAndRotateOutrosEndOnTheNegativeAngle() {
 		CardAnima card = Scene.make<CardAnima>(c => {
@@ -69,7 +69,7 @@ public class MotionTests {
 	public void popUpUseTargetStartsAtTheTarget() {
 		GameObject mark = new GameObject("mark");
 		mark.transform.localPosition = new Vector3(100, 50, 0);
-		// issue 7: the target's scale took its position to (50, 25, 0)
+		// the target's scale does not move the point the pop-up starts from
 		mark.transform.localScale = new Vector3(2, 2, 1);
 		LTPopUpAnimation a = Scene.make<LTPopUpAnimation>(p => {
 			p.useTarget = true;
@@ -214,7 +214,7 @@ public class MotionTests {
 		Scene.near(Vector3.zero, a.transform.localScale);
 	}
 
-	// issue 5: the intro ended on the bounce at 1.1
+	// the intro ends on endScale, not on the bounce at 1.1
 	[Fact]
 	public void scaleBoundIntroEndsAtEndScaleAfterItsBounce() {
 		LTScaleBoundAnima a = Scene.make<LTScaleBoundAnima>(s => s.endScale = Vector3.one);
@@ -293,7 +293,7 @@ public class MotionTests {
 		Scene.near(right100, a.transform.localPosition);
 	}
 
-	// issue 5: with startOnEnable, startOutro() turned into an intro
+	// with startOnEnable, startOutro() stays an outro
 	[Fact]
 	public void slideBoundOutroStaysAnOutroWithStartOnEnable() {
 		LTSlideBoundAnima a = Scene.make<LTSlideBoundAnima>(s => {

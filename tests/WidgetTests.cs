@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static LTAnimation.AnimaStatus;
 
-// Jobs 3, 4, 20 and 21: the animations of NGUI widgets (alpha, fillAmount).
+// The animations of NGUI widgets (alpha, fillAmount).
 public class WidgetTests {
 	[Fact]
 	public void alphaFadesInAcceleratingAndBack() {
@@ -89,7 +89,7 @@ public class WidgetTests {
 		Assert.Equal(new[] { "start True", "end True", "start False", "end False" }, events);
 	}
 
-	// issue 5: the bar ended on the step past the target
+	// the last step ends on the target, not past it
 	[Fact]
 	public void barEndsOnTheTargetWhenAStepPassesIt() {
 		LTPbBarSprite b = bar();
@@ -101,7 +101,7 @@ public class WidgetTests {
 		Assert.Equal(0, b.progress.fillAmount);
 	}
 
-	// issue 5: with fromAmount < 0 the bar jumped instead of starting from the sprite's fill
+	// with fromAmount < 0 the bar starts from the sprite's fill, without a jump
 	[Fact]
 	public void barStartsFromTheCurrentFill() {
 		LTPbBarSprite b = bar();
@@ -154,8 +154,8 @@ public class WidgetTests {
 		Assert.Equal(0, widget.alpha);
 	}
 
-	// issue 5: in TIME mode the outro held at endPos, then jumped;
-	// issue 7: the speed was multiplied each frame, so from startSpeed 0 the title never moved
+	// in TIME mode the outro slides back without a hold or a jump,
+	// and the speed grows per second, from startSpeed 0 too
 	[Fact]
 	public void textSlidesInAndOutByTime() {
 		LTTextSlideIn t = text(LTTextSlideIn.SLIDEMODE.TIME, startSpeed: 0);
