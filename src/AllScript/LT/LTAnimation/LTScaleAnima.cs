@@ -69,8 +69,7 @@ public class LTScaleAnima : LTAnimation
 		if (mStatus == AnimaStatus.INTRO || mStatus == AnimaStatus.OUTRO) {
 			mCurSpeed *= 1+accelerate;
 			mCurScale = target.transform.localScale + direct*mCurSpeed;
-			float tempDis = (mCurScale - destScale).sqrMagnitude;
-			if (tempDis <= limit || (destScale - oriScale).sqrMagnitude <= (mCurScale - oriScale).sqrMagnitude) {
+			if ((mCurScale - destScale).sqrMagnitude <= limit || (destScale - oriScale).sqrMagnitude <= (mCurScale - oriScale).sqrMagnitude) {
 				target.transform.localScale = destScale;
 				stop ();
 			} else {

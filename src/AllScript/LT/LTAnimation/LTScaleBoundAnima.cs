@@ -124,8 +124,7 @@ public class LTScaleBoundAnima : LTAnimation
 			mCurSpeed *= 1+accelerate;
 			mCurScale = target.transform.localScale + direct*mCurSpeed;
 			
-			float tempDis = (mCurScale - destScale).sqrMagnitude;
-			if (tempDis <= limit || (destScale - oriScale).sqrMagnitude <= (mCurScale - oriScale).sqrMagnitude) {
+			if ((mCurScale - destScale).sqrMagnitude <= limit || (destScale - oriScale).sqrMagnitude <= (mCurScale - oriScale).sqrMagnitude) {
 				target.transform.localScale = destScale;
 				if (mStatus == AnimaStatus.INTRO) {
 					if (bounding && destScale == endScale) {

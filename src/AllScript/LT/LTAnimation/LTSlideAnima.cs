@@ -65,8 +65,7 @@ public class LTSlideAnima : LTAnimation
 		if (mStatus == AnimaStatus.INTRO || mStatus == AnimaStatus.OUTRO) {
 			mCurSpeed *= 1+accelerate;
 			mCurPos = target.transform.localPosition + direct*mCurSpeed;
-			float tempDis = (mCurPos - oriPos).sqrMagnitude;
-			if (tempDis >= distance) {
+			if ((mCurPos - oriPos).sqrMagnitude >= distance) {
 				target.transform.localPosition = destPos;
 				stop ();
 			} else {

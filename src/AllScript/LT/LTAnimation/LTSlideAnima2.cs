@@ -83,8 +83,7 @@ public class LTSlideAnima2 : LTAnimation
                         break;
                     }
             }
-            float tempDis = (mCurPos - oriPos).sqrMagnitude;
-            if (tempDis >= distance)
+            if ((mCurPos - oriPos).sqrMagnitude >= distance)
             {
                 mTrans.localPosition = destPos;
                 stop();
